@@ -158,7 +158,7 @@ public class RacingController : MonoBehaviour
 
             // The reward scales with the number of gates passed, the production boost and the
             // level's enemy award multiplier.
-            float rewardMoolah = nodeNum * CurrencyManager.GetProductionBoostInTotal() * LevelDataFile.GetTargetLevelData(ExperienceManager.CurrentLevel).enemyAwardAddedMultiplier;
+            float rewardMoolah = nodeNum * ExecutiveManager.TotalProductionBoost * LevelDataFile.GetTargetLevelData(ExperienceManager.CurrentLevel).enemyAwardAddedMultiplier;
             RewardScreenUIManager.Show(Localization.Get(m_instance.m_gameCompleteLoc), rewardStruct, rewardMoolah, m_rewardMoolahMultiplier * raceLeftTime, 0);
 			StatisticManager.IncrementStat (StatisticManager.StatType.STAT_RaceCompleted, 1);
         }

@@ -190,6 +190,11 @@ public class SettingsMenuUIManager : MonoBehaviour
         m_cloudSyncUIManager = m_cloudSyncGO.GetComponent<CloudSyncUIManager>();
         m_cloudSyncGO.SetActive(false);
 
+        // The store UI is made the same way; OpenStoreUI only shows it again.
+        GameObject m_storeGO = NGUITools.AddChild(GenericUIManager.MenuRoots[3].root, m_storeUIPrefab);
+        m_storeUIManager = m_storeGO.GetComponent<StoreUIManager>();
+        m_storeGO.SetActive(false);
+
         m_buttonGrid.repositionNow = true;
 
         // Reset is called through the pause menu's reset callback, which returns this screen to

@@ -11,6 +11,7 @@ public class TamagotchiMinigameBase : MonoBehaviour
         FrontEnd = 0,
         GamePlay,
         GameOver,
+        Attract,
     }
 
     public enum MinigameType

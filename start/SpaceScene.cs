@@ -1,0 +1,8 @@
+using UnityEngine;
+namespace Start
+{
+    public static class SpaceScene
+    {
+        public static void Build() { }
+    }
+}

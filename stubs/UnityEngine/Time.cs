@@ -1,0 +1,48 @@
+// Stand-in for the Unity engine's Time: the clock the host's frame loop advances (deltaTime is the
+// frame's time scaled by timeScale).
+namespace UnityEngine
+{
+    public static class Time
+    {
+        static double s_time;
+        static double s_levelLoadTime;
+
+        public static float timeScale = 1f;
+        public static float deltaTime { get; private set; }
+        public static int frameCount { get; private set; }
+
+        public static float time
+        {
+            get { return (float)s_time; }
+        }
+
+        public static double timeAsDouble
+        {
+            get { return s_time; }
+        }
+
+        public static float timeSinceLevelLoad
+        {
+            get { return (float)(s_time - s_levelLoadTime); }
+        }
+
+        public static int renderedFrameCount
+        {
+            get { return frameCount; }
+        }
+
+        internal static void Advance(float frameTime)
+        {
+            frameCount++;
+            deltaTime = frameTime * timeScale;
+            s_time += deltaTime;
+        }
+
+        internal static void Reset()
+        {
+            s_levelLoadTime = s_time;
+            timeScale = 1f;
+            deltaTime = 0f;
+        }
+    }
+}
