@@ -52,9 +52,9 @@ public class AdvertisingCompletionNotification : MonoBehaviour
             m_RootAdvertismentObject.SetActive(false);
             WoodGuyJrMainController.chopperManager.AddPlays(WoodGuyJrMainController.chopperManager.m_PlaysPerAd);
             m_pageRoot.SetActive(true);
-            // This adds the delegate again on every completion, so repeated cycles can stack
-            // duplicate close-button handlers.
-            m_closeButton.onClick.Add(m_onFinishFunction);
+            // The close handler is added once, so one close click completes the ad once.
+            if (!m_closeButton.onClick.Contains(m_onFinishFunction))
+                m_closeButton.onClick.Add(m_onFinishFunction);
             
         }
 	}

@@ -100,9 +100,8 @@ public class MultipleAdvertisingManager : MonoBehaviour {
 			WoodGuyJrMainController.chopperManager.AdvertisementInProgress( false );
 			m_AlternateUnity = !m_AlternateUnity;
 			m_PreferredViews++;
-			// The Unity streak resets only if it was under the threshold, so a streak at or over
-			// it keeps blocking roll-based Unity picks.
-			if( m_UnityViews < m_AdViewThreshold ) { m_UnityViews = 0;};
+			// A preferred view ends the Unity streak, so roll-based Unity picks open up again.
+			m_UnityViews = 0;
 
 
 			if( m_EqualChanceForAllPreferredAds ) //When ad chances are euqally shared

@@ -99,7 +99,7 @@ namespace Start
             Add<UIButton>(pauseButton, "onClick", new[] { new EventDelegate(controller, "PauseGame") });
             GameObject facebook = Obj("FacebookButton", options);
             Add<UILabel>(facebook, "mText", "Like us");
-            Add<OpenURL>(facebook, "m_type", OpenURL.UrlType.Facebook, "m_url_inApp", "fb://page/woodguy", "m_url_inBrowser", "https://www.facebook.com/woodguy");
+            Add<OpenURL>(facebook, "m_type", OpenURL.UrlType.Facebook, "m_url_inApp", "fb://page/example", "m_url_inBrowser", "https://www.facebook.com/example");
             GameObject twitter = Obj("TwitterButton", options);
             Add<UILabel>(twitter, "mText", "Tweet");
             Add<OpenURL>(twitter, "m_type", OpenURL.UrlType.Twiter, "m_url_inApp", "twitter://post?message=chopping", "m_url_inBrowser", "https://twitter.com/intent/tweet?text=chopping");

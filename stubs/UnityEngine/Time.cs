@@ -38,9 +38,12 @@ namespace UnityEngine
             s_time += deltaTime;
         }
 
+        /// <summary>A scene loads with the clock at its start, as in a new run of the game.</summary>
         internal static void Reset()
         {
-            s_levelLoadTime = s_time;
+            s_time = 0;
+            s_levelLoadTime = 0;
+            frameCount = 0;
             timeScale = 1f;
             deltaTime = 0f;
         }
