@@ -29,6 +29,8 @@ public class TamagotchiHigherLowerManager : TamagotchiMinigameBase
     #region Callbacks
     protected override void Awake()
     {
+        // The plays start full, as the tree chopper fills its unset count at its start.
+        m_NumPlays = m_StartPlaysNum;
         base.Awake();
         Reset();
     }

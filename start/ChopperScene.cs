@@ -55,7 +55,7 @@ namespace Start
             UIPlayTween playsTween = Add<UIPlayTween>(plays.gameObject);
             GameObject gamePlayRoot = Obj("GamePlayRoot", chopperObject);
             UILabel score = Label("ScoreLabel", gamePlayRoot, "0");
-            GameObject player = Obj("Player", gamePlayRoot);
+            GameObject player = Obj("Lumberjack", gamePlayRoot);
             Sprite("PlayerIdle", player, "player_idle");
             Sprite("PlayerChopping", player, "player_chop");
             Sprite("PlayerDazed", player, "player_dazed");

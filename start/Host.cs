@@ -107,14 +107,34 @@ namespace Start
             return float.Parse(word, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// The object of that name; NAME#N is the Nth of several of that name (clones made while the
+        /// game runs share their prefab's name), as the screen names them.
+        /// </summary>
         static GameObject Find(string name)
         {
-            GameObject go = Engine.Find(name);
-            if (go == null)
+            foreach (GameObject go in Engine.Objects)
             {
-                throw new ArgumentException("no object named " + name);
+                if (ScreenName(go) == name || go.name == name)
+                {
+                    return go;
+                }
             }
-            return go;
+            throw new ArgumentException("no object named " + name);
+        }
+
+        static string ScreenName(GameObject go)
+        {
+            int index = 0, count = 0;
+            foreach (GameObject other in Engine.Objects)
+            {
+                if (other.name == go.name)
+                {
+                    count++;
+                    index = other == go ? count : index;
+                }
+            }
+            return count > 1 ? go.name + "#" + index : go.name;
         }
 
         /// <summary>A trigger contact: each side hears of the other's enabled collider.</summary>
@@ -213,7 +233,6 @@ namespace Start
         public static List<KeyValuePair<string, string>> ScreenLines()
         {
             List<KeyValuePair<string, string>> lines = new List<KeyValuePair<string, string>>();
-            Dictionary<string, int> seen = new Dictionary<string, int>();
             foreach (GameObject go in Engine.Objects)
             {
                 Vector3 p = go.transform.position;
@@ -226,9 +245,8 @@ namespace Start
                     string text = Describe(c);
                     if (text != null)
                     {
-                        string key = go.name + "/" + c.GetType().Name;
-                        seen[key] = seen.TryGetValue(key, out int n) ? n + 1 : 1;
-                        lines.Add(new KeyValuePair<string, string>(key + "#" + seen[key], go.name + ": " + text));
+                        string name = ScreenName(go);
+                        lines.Add(new KeyValuePair<string, string>(name + "/" + c.GetType().Name, name + ": " + text));
                     }
                 }
             }

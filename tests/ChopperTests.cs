@@ -46,7 +46,7 @@ public class ChopperTests
         Assert.True(Engine.Find("TreeSegment(Clone)(Clone)").transform.position.x > 20f, "the chopped segment flies off");
         Assert.Contains("[vibration] 100 ms", output);
         play.Run(Right, "wait 0.3");
-        Assert.Equal(12f, Engine.Find("Player").transform.localPosition.x);
+        Assert.Equal(12f, Engine.Find("Lumberjack").transform.localPosition.x);
 
         for (int chops = 0; chops < 40 && !Play.Shown("PlayerBonk"); chops++)
         {
@@ -227,7 +227,7 @@ public class ChopperTests
         play.Run("send TreeChopper ForceReset");
         Assert.Equal("0", Play.Text("ScoreLabel"));
         Assert.Equal("9 Plays", Play.Text("PlaysLabel"));
-        Assert.Equal(-12f, Engine.Find("Player").transform.localPosition.x);
+        Assert.Equal(-12f, Engine.Find("Lumberjack").transform.localPosition.x);
         Assert.Null(Engine.Find("TreeSegment(Clone)(Clone)"));
         Assert.Equal(-24f, Engine.Find("TreeSegment(Clone)").transform.localPosition.y);
         play.Run("tap 360 300");
