@@ -242,17 +242,15 @@ public class ExecutiveManager : MonoBehaviour
             // Increase our quantity of Executives
             ++NumOfExecutives;
 
-            // Query The Total Production
-            UpdateProductionBoost();
-
-            // UpdateProductionBoost above reads the array before the raised level is written back.
-            // A first hire is therefore left out of that total until the next recalculation.
             StatisticManager.IncrementStat(StatisticManager.StatType.STAT_NumExecutivesEver, 1);
 
             // Figure out the production boost
             settings.currentProductionBoost = settings.currentLevel * settings.MaxPositiveProductionBoost;
             // Save executive level data
             m_instance.executives[ExecutiveTypeToIndex(type)] = settings;
+
+            // Query The Total Production, now that the raised level is written back
+            UpdateProductionBoost();
 
             // Trigger advisor tutorial
             Advisor advisor = Utility.Singleton<Advisor>.Instance;

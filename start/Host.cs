@@ -158,7 +158,10 @@ namespace Start
             }
         }
 
-        /// <summary>Calls the method of that name and argument count on a component of the object.</summary>
+        /// <summary>
+        /// Calls the method of that name and argument count on a component of the object; an array
+        /// argument is written with commas (1,2,3).
+        /// </summary>
         static void Send(GameObject go, string method, string[] args)
         {
             foreach (Component c in go.GetComponents<Component>())
@@ -203,6 +206,16 @@ namespace Start
             if (type.IsEnum)
             {
                 return Enum.Parse(type, word);
+            }
+            if (type.IsArray)
+            {
+                string[] items = word.Split(',');
+                Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++)
+                {
+                    array.SetValue(Parse(items[i], type.GetElementType()), i);
+                }
+                return array;
             }
             if (type == typeof(GameObject))
             {

@@ -41,9 +41,15 @@ namespace UnityEngine
         /// <summary>True while a scene is being built: components wait for the load's end to wake.</summary>
         public static bool Loading { get; private set; }
 
+        /// <summary>The scene's objects in creation order; prefab assets are not in the scene.</summary>
         public static IEnumerable<GameObject> Objects
         {
-            get { return s_objects.ToArray(); }
+            get { return s_objects.FindAll(go => !InPrefabAsset(go)); }
+        }
+
+        static bool InPrefabAsset(GameObject go)
+        {
+            return go.m_isPrefabAsset || (go.transform.parent != null && InPrefabAsset(go.transform.parent.gameObject));
         }
 
         internal static void Register(GameObject go)
@@ -100,7 +106,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in s_objects)
+            foreach (GameObject go in Objects)
             {
                 if (go.name == name && !go.m_destroyed)
                 {
