@@ -74,7 +74,9 @@ namespace Start
                     Input.SetAxis(words[1], Number(words[2]));
                     break;
                 case "click":
-                    Find(words[1]).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+                    // As NGUI does, pressing an object gives it focus before it hears the click.
+                    UICamera.selectedObject = Find(words[1]);
+                    UICamera.selectedObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
                     break;
                 case "select":
                     UICamera.selectedObject = Find(words[1]);
@@ -111,7 +113,7 @@ namespace Start
         /// The object of that name; NAME#N is the Nth of several of that name (clones made while the
         /// game runs share their prefab's name), as the screen names them.
         /// </summary>
-        static GameObject Find(string name)
+        public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.Objects)
             {

@@ -39,6 +39,7 @@ namespace Start
                 "m_cheatMenu", Add<CheatMenu>(cheats), "m_cancelConfirmRoot", dialog, "m_cancelConfirmLabel", dialogLabel);
             Button("CancelButton", dialog, "Cancel", genericUI, "CancelPressed");
             Button("ConfirmButton", dialog, "Confirm", genericUI, "ConfirmPressed");
+            SettingsMenu(pauseMenu);
 
             // Sounds.
             GameObject soundObject = Obj("SoundManager");
@@ -108,6 +109,113 @@ namespace Start
             particle.AddComponent<Renderer>().sharedMaterial = new Material("sparks");
             particle.AddComponent<ParticleSystem>();
             particle.AddComponent<UbhAutoDespawnParticle>();
+        }
+
+        /// <summary>
+        /// The pause menu's settings screen with its button pool, panels, sliders and sub-UIs; the
+        /// music, the larger game's save file and the mobile control schemes beside it.
+        /// </summary>
+        static void SettingsMenu(GameObject pauseMenu)
+        {
+            GameObject musicObject = Obj("MusicManager");
+            Add<MusicManager>(musicObject, "m_audioSource", Add<AudioSource>(musicObject, "playOnAwake", false),
+                "m_tracks", new[] { Make<MusicManager.MusicTrack>("eventType", MusicManager.EventType.UI_Generic, "clip", new AudioClip("menu_theme")) });
+            Add<SaveDataManager>(Obj("SaveDataManager"));
+            string[] schemes = { "JOYSTICK", "MERGED", "TOUCH_TO_MOVE", "MERGED_2", "SWIPE", "TILT" };
+            Add<MobileControlsManager>(Obj("MobileControlsManager"), "m_controlTypeSettings",
+                System.Array.ConvertAll(schemes, scheme => Make<MobileControlsManager.ControlTypeSetting>("name", "_CONTROL_" + scheme, "description", "_CONTROL_" + scheme + "_DESC")));
+
+            GameObject menuObject = Obj("SettingsMenu", pauseMenu);
+            Add<NBInput>(menuObject);
+            SettingsMenuUIManager menu = menuObject.AddComponent<SettingsMenuUIManager>();
+            Button("StoreButton", pauseMenu, "Store", menu, "OpenStoreUI");
+            Button("CheatButton", pauseMenu, "Cheats", menu, "OpenCheatMenu");
+            Button("QuitButton", pauseMenu, "Save and Quit", menu, "SaveAndQuit");
+
+            GameObject buttonPrefab = Prefab("SettingsButton");
+            Add<SettingsMenuButton>(buttonPrefab, "m_label", Add<UILabel>(buttonPrefab), "m_settingsMenu", menu);
+            GameObject description = Obj("DescriptionRoot", menuObject, false);
+            GameObject mobile = Obj("MobileControlRoot", menuObject, false);
+            Button("MobileControlPrevious", mobile, "<", menu, "MobileControlPrevious");
+            Button("MobileControlNext", mobile, ">", menu, "MobileControlNext");
+            GameObject audio = Obj("AudioRoot", menuObject, false);
+            GameObject stats = Obj("StatsRoot", menuObject, false);
+            Label("StatsLabel", stats, "Stats");
+            GameObject tutorials = Obj("TutorialRoot", menuObject, false);
+            Label("TutorialLogLabel", tutorials, "Tutorials");
+
+            Set(menu, "m_buttonPrefab", buttonPrefab, "m_buttonGrid", Add<UIGrid>(Obj("SettingsGrid", menuObject)),
+                "m_descriptionRoot", description, "m_descriptionLabel", Label("DescriptionLabel", description, ""),
+                "m_mobileControlRoot", mobile, "m_mobileControlName", Label("MobileControlName", mobile, ""),
+                "m_mobileControlDescription", Label("MobileControlDescription", mobile, ""),
+                "m_AudioRoot", audio, "m_AudioElements", new[] { Slider("Music", audio, SettingsMenuUIManager.AudioType.Music), Slider("SFX", audio, SettingsMenuUIManager.AudioType.SFX) },
+                "m_vibrationTime", 0.5f, "m_vibrationScale", 0.8f, "m_statsRoot", stats, "m_tutorialRoot", tutorials,
+                "m_xboxSwitchAccountButton", Button("XboxAccountButton", description, "Switch account", menu, "SwitchXBoxAccount").gameObject,
+                "m_storeUIPrefab", SubUI("StoreUI", typeof(StoreUIManager)), "m_cloudSyncUIPrefab", SubUI("CloudSyncUI", typeof(CloudSyncUIManager)),
+                "m_rootFunction", new[]
+                {
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Store, "_SETTINGS_STORE", "OpenStoreUI"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.SaveData, "_SETTINGS_SAVE_DATA", "OpenSaveDataSubMenu"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Controls, "_SETTINGS_CONTROLS", "OpenControlsSubMenu"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.StatLog, "_SETTINGS_STATS", null),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.TutorialLog, "_SETTINGS_TUTORIALS", null),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.AudioSettings, "_SETTINGS_AUDIO", "AudioSettings"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Language, "_SETTINGS_LANGUAGE", "OpenLanguageSubMenu"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.VibrationControls, "_SETTINGS_VIBRATION", "ToggleVibration"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Quit, "_SETTINGS_QUIT", "SaveAndQuit"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.XboxAccount, "_SETTINGS_XBOX_ACCOUNT", "SwitchXBoxAccount"),
+                },
+                "m_saveDataSubFunction", new[]
+                {
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.ManualSave, "_SETTINGS_MANUAL_SAVE", "SaveData"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.DeleteSaveData, "_SETTINGS_DELETE_SAVE_DATA", "DeleteData"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.ClousSave, "_SETTINGS_CLOUD_SAVE", "CloudSave"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.CloudLoad, "_SETTINGS_CLOUD_LOAD", "CloudLoad"),
+                },
+                "m_conrolSubFunction", new[]
+                {
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.MobileControls, "_SETTINGS_MOBILE_CONTROLS", null),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.VibrationControls, "_SETTINGS_VIBRATION", "ToggleVibration"),
+                },
+                "m_languageSubFunction", new[]
+                {
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Language_Sub_En, "_LANGUAGE_EN", "SwitchToEnglish"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Language_Sub_Fr, "_LANGUAGE_FR", "SwitchToFrench"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Language_Sub_De, "_LANGUAGE_DE", "SwitchToGermany"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Language_Sub_Es, "_LANGUAGE_ES", "SwitchToSpanish"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Language_Sub_Jp, "_LANGUAGE_JP", "SwitchToJapanese"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Language_Sub_Cn, "_LANGUAGE_CN", "SwitchToChinese"),
+                    Entry(menu, SettingsMenuUIManager.ESettingFunction.Language_Sub_Kr, "_LANGUAGE_KR", "SwitchToKorean"),
+                });
+        }
+
+        /// <summary>A settings entry: its name key, the description key beside it, and the method a click calls.</summary>
+        static object Entry(SettingsMenuUIManager menu, SettingsMenuUIManager.ESettingFunction function, string nameLoc, string method)
+        {
+            return Make<SettingsMenuUIManager.FunctionSettings>("function", function, "nameLoc", nameLoc, "descriptionLoc", nameLoc + "_DESC",
+                "OnClickFunction", method == null ? new EventDelegate[0] : new[] { new EventDelegate(menu, method) });
+        }
+
+        static object Slider(string name, GameObject parent, SettingsMenuUIManager.AudioType type)
+        {
+            GameObject slider = Obj(name + "Slider", parent);
+            Add<UIButton>(slider);
+            return Make<SettingsMenuUIManager.AudioElements>("label", Label(name + "Label", parent, ""), "nameLocation", "_SETTINGS_" + name.ToUpperInvariant(),
+                "volumeSlider", Add<UISlider>(slider), "audioType", type);
+        }
+
+        /// <summary>A sub-UI prefab (store or cloud sync) with its status label and a close button.</summary>
+        static GameObject SubUI(string name, System.Type manager)
+        {
+            GameObject ui = Prefab(name);
+            MonoBehaviour component = (MonoBehaviour)ui.AddComponent(manager);
+            UILabel label = Label(name + "Label", ui, name == "StoreUI" ? "Store" : "");
+            if (component is CloudSyncUIManager)
+            {
+                Set(component, "m_statusLabel", label);
+            }
+            Button(name + "CloseButton", ui, "Close", component, "CloseUI");
+            return ui;
         }
 
         /// <summary>A racing gate prefab: two coloured renderers, its number, a trigger and its pool entry.</summary>

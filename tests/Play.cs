@@ -14,9 +14,14 @@ public sealed class Play
     public Play(string scene, string folder = null)
     {
         Folder = folder ?? Directory.CreateTempSubdirectory("game-test").FullName;
-        // A new run of the app starts with nothing liked, as a new process would.
+        // A new run starts with the game's static settings at their first values, as a new process would.
         WoodGuyJrMainController.facebookLiked = false;
         WoodGuyJrMainController.twitterTweeted = false;
+        MusicManager.MusicMaxVolume = 1f;
+        SoundManager.MaxSFXVol = 1f;
+        MainGameController.EnableControllerRumble = true;
+        MobileControlsManager.ControlType = MobileControlsManager.EControlType.Joystick;
+        LocalizationLanguage.SwitchLanguage(LocalizationLanguage.ELanguage.en);
         TextWriter console = System.Console.Out;
         StringWriter output = new StringWriter();
         System.Console.SetOut(output);
@@ -39,7 +44,7 @@ public sealed class Play
 
     public static T Get<T>(string name)
     {
-        return Engine.Find(name).GetComponent<T>();
+        return Host.Find(name).GetComponent<T>();
     }
 
     public static string Text(string name)
