@@ -249,7 +249,7 @@ public class ExecutiveManager : MonoBehaviour
             // Save executive level data
             m_instance.executives[ExecutiveTypeToIndex(type)] = settings;
 
-            // Query The Total Production, now that the raised level is written back
+            // Query The Total Production
             UpdateProductionBoost();
 
             // Trigger advisor tutorial

@@ -85,12 +85,6 @@ public class UIPlayTween : MonoBehaviour
     public AnimationOrTween.Direction playDirection = AnimationOrTween.Direction.Forward;
     bool m_isForward;
 
-    /// <summary>Whether the tween last played forward (its shown end).</summary>
-    public bool isForward
-    {
-        get { return m_isForward; }
-    }
-
     public void Play(bool forward)
     {
         AnimationOrTween.Direction dir = forward ? playDirection : (AnimationOrTween.Direction)(-(int)playDirection);

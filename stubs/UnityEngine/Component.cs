@@ -24,12 +24,6 @@ namespace UnityEngine
             set { m_gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag)
         {
             return m_gameObject.CompareTag(tag);
@@ -40,11 +34,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public T[] GetComponents<T>()
-        {
-            return m_gameObject.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return m_gameObject.GetComponentInChildren<T>(includeInactive);
@@ -53,16 +42,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return m_gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            m_gameObject.BroadcastMessage(methodName, options);
         }
     }
 

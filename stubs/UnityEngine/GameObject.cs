@@ -40,11 +40,6 @@ namespace UnityEngine
             get { return m_transform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return m_activeSelf; }
@@ -170,11 +165,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
             Deliver(this, methodName, null, options, true);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Deliver(this, methodName, parameter, options, true);
         }
 
         static void Deliver(GameObject go, string methodName, object value, SendMessageOptions options, bool children)

@@ -238,7 +238,6 @@ namespace UnityEngine
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Max(float a, float b) { return a > b ? a : b; }
-        public static float Min(float a, float b) { return a < b ? a : b; }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 
         public static float Clamp(float value, float min, float max)

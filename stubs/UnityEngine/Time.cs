@@ -5,7 +5,6 @@ namespace UnityEngine
     public static class Time
     {
         static double s_time;
-        static double s_levelLoadTime;
 
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
@@ -21,9 +20,10 @@ namespace UnityEngine
             get { return s_time; }
         }
 
+        /// <summary>The clock starts anew with each scene.</summary>
         public static float timeSinceLevelLoad
         {
-            get { return (float)(s_time - s_levelLoadTime); }
+            get { return (float)s_time; }
         }
 
         public static int renderedFrameCount
@@ -42,7 +42,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_time = 0;
-            s_levelLoadTime = 0;
             frameCount = 0;
             timeScale = 1f;
             deltaTime = 0f;
