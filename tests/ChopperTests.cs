@@ -136,6 +136,20 @@ public class ChopperTests
     }
 
     [Fact]
+    public void SkippedAdGrantsNothingAndAFailedOneFallsBackToAHouseAd()
+    {
+        Play play = StartRound(new Play("chopper"));
+        UnityEngine.Advertisements.Advertisement.nextResult = UnityEngine.Advertisements.ShowResult.Skipped;
+        Assert.Contains("[ads] rewardedVideo ad for game YOUR_UNITY_ADS_GAME_ID: Skipped", play.Run("click WatchAdButton"));
+        Assert.Equal("9 Plays", Play.Text("PlaysLabel"));
+
+        UnityEngine.Advertisements.Advertisement.nextResult = UnityEngine.Advertisements.ShowResult.Failed;
+        Assert.Contains("The ad failed to be shown.", play.Run("click WatchAdButton"));
+        Assert.Equal("10 Plays", Play.Text("PlaysLabel"));
+        Assert.True(Play.Shown("HouseAd1Label") || Play.Shown("HouseAd2Label"));
+    }
+
+    [Fact]
     public void OptionsMuteVibratePauseAndDayNight()
     {
         Play play = StartRound(new Play("chopper"));
