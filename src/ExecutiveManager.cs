@@ -338,14 +338,14 @@ public class ExecutiveManager : MonoBehaviour
 
     #region Retrieving Info
     /// <summary>
-    /// Each owned executive adds its mean need as a 0 to 1 fraction. The sum is divided by
-    /// NumOfExecutives, which CollectedExecutive raises by one each time, including a repeat hire
-    /// of a type already owned.
+    /// Each owned executive adds its mean need as a 0 to 1 fraction. The sum is divided by the
+    /// number of owned executives, so a repeat hire of a type already owned counts once.
     /// </summary>
     public static float GetExecutivesAverageHappiness()
     {
         // Iterate through all executives, we only check above 0 because we only want to know the executives that we currently have.
         float avgHappyness = 0.0f;
+        int ownedCount = 0;
         for (int count = 0; count < m_instance.executives.Length; ++count)
         {
             if (m_instance.executives[count].currentLevel > 0)
@@ -353,11 +353,12 @@ public class ExecutiveManager : MonoBehaviour
                 // /StatMaxValue * NeedsItemType.Max as there are 3 number of needs for an executive. So averaging needs to be done.
                 avgHappyness += ( m_instance.executives[count].currentHappynessStat + m_instance.executives[count].currentHungerStat +
                     m_instance.executives[count].currentThirstStat ) / StatMaxValue / (int)NeedsItemType.Max;
+                ++ownedCount;
             }
         }
 
         // Return proper average
-        return ( NumOfExecutives == 0 ? 0.0f : avgHappyness / (float)NumOfExecutives );
+        return ( ownedCount == 0 ? 0.0f : avgHappyness / (float)ownedCount );
     }
 
     public static ExecutiveSettings[] GetExecutiveInfomations()

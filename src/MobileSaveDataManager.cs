@@ -131,11 +131,17 @@ public class MobileSaveDataManager : MonoBehaviour
         MemoryStream memory_stream = new MemoryStream(m_loadBuffer);
         BinaryReader reader = new BinaryReader(memory_stream);
 
-        int save_data_version = reader.ReadInt32();
+        // A file too short to hold the version is passed over like one of another version.
+        int save_data_version = m_loadBuffer.Length < sizeof(int) ? -1 : reader.ReadInt32();
         if (save_data_version != s_saveDataVersion)
         {
             Debug.Log("Save Data Version Missmatch!");
-            //continue on
+            // Nothing is applied, so the game goes on as with no save data.
+            State = ESaveLoadState.WaitingForNextCommand;
+            StartCoroutine(NoSaveData());
+
+            reader.Close();
+            yield break;
         }
         else
         {

@@ -34,6 +34,7 @@ public class RacingController : MonoBehaviour
     float m_durationTimer;
     static float m_raceTimer;
     int	m_randomNodesNum;
+    bool m_endGateRequested;
 
     private static int m_nextGateIndex = 0;
 
@@ -94,9 +95,10 @@ public class RacingController : MonoBehaviour
         }
         if (m_gateList.Count > 0)
         {
-            // Add the last gate if we haven't
-            if (m_gateList.Count == (m_randomNodesNum - 1))
+            // Add the last gate if we haven't; it is asked for once, as the pool may hand it over frames later.
+            if (m_gateList.Count == (m_randomNodesNum - 1) && !m_endGateRequested)
             {
+                m_endGateRequested = true;
                 AddGate(m_randomNodesNum, m_endGatePrefab, Vector3.zero, Quaternion.identity);
             }
 
@@ -191,6 +193,7 @@ public class RacingController : MonoBehaviour
 
         m_nextGateIndex = 0;
         m_raceTimer = -1f;
+        m_instance.m_endGateRequested = false;
     }
 
     public static void Spawn()
@@ -202,7 +205,7 @@ public class RacingController : MonoBehaviour
         {
             m_instance.transform.SetParent(GenericUIManager.MenuRoots[2].root.transform);
         }
-        m_instance.m_randomNodesNum = Random.Range(m_instance.m_minNodesNumber, m_instance.m_maxNodesNumber);
+        m_instance.m_randomNodesNum = Random.Range(m_instance.m_minNodesNumber, m_instance.m_maxNodesNumber + 1);
 
 
         // Init spawn pos and rot of first gate
@@ -237,9 +240,9 @@ public class RacingController : MonoBehaviour
 
         // Reset race and show first item
         m_nextGateIndex = 0;
-        // Assumes the first gate was added synchronously; if the pool fell back to the async path
-        // the list may still be empty here.
-        m_gateList[m_nextGateIndex].IsNext();
+        // If the pool fell back to the async path the list is still empty here; the callback shows the next gate.
+        if (m_gateList.Count > 0)
+            m_gateList[m_nextGateIndex].IsNext();
 
         Advisor.Instance.QueueDialog(AdvisorDataFile.Data.GetTutorial(AdvisorDataFile.ETutorialType.RacingTutorial));
     }
@@ -297,6 +300,9 @@ public class RacingController : MonoBehaviour
 							// Set the number text on the gate.
 							m_gateList[m_gateList.Count - 1].Init();
 						}
+
+						// Init above recolours the gates, so the expected one is shown as next again.
+						m_gateList[m_nextGateIndex].IsNext();
 					}
 				}
 			);

@@ -40,7 +40,7 @@ public class RacingGate : MonoBehaviour
             // Only the gate matching the expected index is recoloured; others are ignored.
             if (RacingController.PassThroughGate(this))
             {
-                passed = false;
+                passed = true;
                 for (int i = 0; i < m_colorChangingComponent.Length; i++)
                 {
                     m_colorChangingComponent[i].material.color = m_passedGateColor;

@@ -54,8 +54,10 @@ public class TamagotchiHigherLowerManager : TamagotchiMinigameBase
         m_currentValue = Random.Range(1, 14);
         m_showedValue = Random.Range(1, 14);
 
-        // UpdateCard also advances the bonus round counter, so it must run before the counter is
-        // zeroed below. Otherwise the first card would count toward the next bonus.
+        // A bonus still showing from the losing reveal is not earned, so it goes before UpdateCard
+        // could award it. UpdateCard also advances the bonus round counter, so it must run before
+        // the counter is zeroed below. Otherwise the first card would count toward the next bonus.
+        m_bonusPrefab.gameObject.SetActive(false);
         UpdateCard(m_showedSuit, m_showedValue);
 
         m_bonusPrefab.gameObject.SetActive(false);
@@ -74,7 +76,7 @@ public class TamagotchiHigherLowerManager : TamagotchiMinigameBase
     /// Writes the suit symbol, then a newline and the rank, to every card label. It also settles
     /// the bonus: a bonus that is already showing is awarded and hidden, otherwise one more round
     /// is counted. A bonus therefore stays up for exactly one card and is paid on the next call,
-    /// including the reveal when a guess loses.
+    /// including the reveal when a guess loses, but not on the new game's first card.
     /// </summary>
     void UpdateCard(int suits, int Value)
     {

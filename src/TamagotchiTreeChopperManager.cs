@@ -265,6 +265,8 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
             Debug.Log("Plays now: " + m_NumPlays);
         }
 
+        m_PlaysFieldBase = m_PlaysField;
+
         if (m_NumPlays == 1)
         {
             m_PlaysFieldBase.text = "1 Play";
@@ -273,8 +275,6 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
         {
             m_PlaysFieldBase.text = m_NumPlays.ToString() + " Plays";
         }
-
-        m_PlaysFieldBase = m_PlaysField;
     }
 
     void SpawnBranch(bool isLeft, ref TreeSegment seg, bool empty)

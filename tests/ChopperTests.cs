@@ -8,11 +8,11 @@ public class ChopperTests
     const string Left = "tap 200 300";
     const string Right = "tap 600 300";
 
-    static void WriteSave(string folder, int plays, DateTime date, int highScore = 0)
+    static void WriteSave(string folder, int plays, DateTime date, int highScore = 0, int version = 2)
     {
         using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(folder, "WoodGuyJrSaveData.dat"))))
         {
-            writer.Write(2);
+            writer.Write(version);
             writer.Write(true);
             writer.Write(plays);
             writer.Write(date.Year);
@@ -197,6 +197,16 @@ public class ChopperTests
         Assert.Equal("Vibration Off", Play.Text("VibrateButton"));
         Assert.Equal("Night Mode", Play.Text("DayNightButton"));
         Assert.True(WoodGuyJrMainController.facebookLiked);
+
+        // A save of another version, or one cut short, is passed over as if there were none.
+        WriteSave(play.Folder, 2, DateTime.Now, 0, 1);
+        play = new Play("chopper", play.Folder);
+        Assert.Contains("[store] infinite_play not bought", play.Startup);
+        Assert.Equal("10 Plays", Play.Text("PlaysLabel"));
+        File.WriteAllBytes(Path.Combine(play.Folder, "WoodGuyJrSaveData.dat"), new byte[2]);
+        play = new Play("chopper", play.Folder);
+        Assert.Contains("[store] infinite_play not bought", play.Startup);
+        Assert.Equal("10 Plays", Play.Text("PlaysLabel"));
 
         AppStore.MarkOwnedForTest("infinite_play");
         new Play("chopper");

@@ -16,7 +16,7 @@ public class SpaceTests
     {
         Play play = new Play("space");
         play.Run("wait 10");
-        Assert.InRange(RacingController.gateList.Count, 4, 5);
+        Assert.InRange(RacingController.gateList.Count, 4, 6);
         return play;
     }
 
@@ -38,6 +38,7 @@ public class SpaceTests
         Assert.False(Play.Shown("RaceTimeLabel"));
 
         play.Run("touch " + gates[0].name + " Ship");
+        Assert.True(gates[0].passed);
         Assert.InRange(float.Parse(Play.Text("RaceTimeLabel")), 9.9f, 10f);
         Assert.All(gates, gate => Assert.True(gate.gameObject.activeSelf));
         Assert.Equal(Color.green.ToString(), Colour(gates[0]));
@@ -79,6 +80,24 @@ public class SpaceTests
     }
 
     [Fact]
+    public void WithNoFreeGateInThePoolTheRaceArrivesAFrameLaterWithOneEndGate()
+    {
+        Play play = new Play("space");
+        foreach (PooledObject pooled in Play.Get<ObjectPoolManager>("ObjectPoolManager").GetComponentsInChildren<PooledObject>(true))
+        {
+            pooled.inUse = true;
+        }
+        string output = play.Run("wait 10", "wait 0.5");
+        Assert.DoesNotContain("Exception", output);
+        Assert.Equal(Localization.Get("_TUTORIAL_RACING"), Play.Text("AdvisorLabel"));
+        RacingGate[] gates = RacingController.gateList.ToArray();
+        Assert.InRange(gates.Length, 4, 6);
+        Assert.Single(gates, gate => gate.name.StartsWith("EndGate"));
+        Assert.Equal(Color.yellow.ToString(), Colour(gates[0]));
+        Assert.Equal("1", gates[gates.Length - 1].GetComponentInChildren<TextMesh>(true).text);
+    }
+
+    [Fact]
     public void ExecutivesDecayAndAreFedFromTheStock()
     {
         Play play = new Play("space");
@@ -105,6 +124,12 @@ public class SpaceTests
 
         // Down to 50 happiness an executive is no longer happy.
         Assert.Contains("Stat STAT_NumOfAngryExecutives: 1", play.Run("wait 8"));
+
+        // A second hire of the same executive still averages over the one executive.
+        play.Run("send ExecutiveManager CollectedExecutive ExecutiveOne");
+        ExecutiveManager.ExecutiveSettings executive = ExecutiveManager.GetExecutiveInfomations()[0];
+        Assert.Equal((executive.currentHungerStat + executive.currentThirstStat + executive.currentHappynessStat) / 300f,
+            ExecutiveManager.GetExecutivesAverageHappiness(), 3);
     }
 
     [Fact]
