@@ -358,7 +358,7 @@ public class ExecutiveManager : MonoBehaviour
         }
 
         // Return proper average
-        return ( ownedCount == 0 ? 0.0f : avgHappyness / (float)ownedCount );
+        return ( ownedCount == 0 ? 0.0f : avgHappyness / ownedCount );
     }
 
     public static ExecutiveSettings[] GetExecutiveInfomations()

@@ -255,7 +255,7 @@ public class RacingController : MonoBehaviour
 		if(gate == null)
 		{
 			ObjectPoolManager.GenerateObjectInstanceAsync(prefab.name, SolarSystemManager.CurrentSolarSystem.transform, spawnPos, spawnRot, prefab.transform.localScale,
-				(System.Action<PooledObject>)delegate(PooledObject callbackObj) 
+				delegate(PooledObject callbackObj) 
 				{
 					gate = callbackObj;
 					if(gate != null)							

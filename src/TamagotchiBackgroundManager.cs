@@ -95,7 +95,7 @@ public class TamagotchiBackgroundManager : MonoBehaviour {
 
 				if (spawnIndex == -1) 
 				{
-					GameObject item = (GameObject) GameObject.Instantiate(m_backgrounds[j].backgroundPrefab);
+					GameObject item = GameObject.Instantiate(m_backgrounds[j].backgroundPrefab);
 
 					item.transform.parent = m_gamePlayRoot.transform;
 					item.transform.localScale = new Vector3(1, 1, 1);

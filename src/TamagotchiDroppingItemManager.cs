@@ -249,7 +249,7 @@ public class TamagotchiDroppingItemManager : MonoBehaviour {
 			// if no existing items, create one
 			if (spawnedIndex == -1) 
 			{
-				GameObject item = (GameObject) GameObject.Instantiate(this.m_droppingItems[index].droppingPrefab);
+				GameObject item = GameObject.Instantiate(this.m_droppingItems[index].droppingPrefab);
 				item.transform.parent = this.m_gamePlayRoot.transform;
 				item.transform.localScale = new Vector3(1, 1, 1);
 				item.SetActive(true);

@@ -188,18 +188,18 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
 
         for (int i = 0; i < numberOfSegments; ++i)
         {
-            PowerModeSwitcher seg = (PowerModeSwitcher)(Instantiate(m_TreeSegmentPrefab)).GetComponent<PowerModeSwitcher>();
+            PowerModeSwitcher seg = Instantiate(m_TreeSegmentPrefab).GetComponent<PowerModeSwitcher>();
             seg.transform.parent = m_gamePlayRoot.transform;
             // Start positions stack segments one SegmentHeight apart from -1.5 * SegmentHeight,
             // with a random sideways jitter of -TreeSegmentShift to +TreeSegmentShift inclusive
             // (Range's int max is exclusive, hence the + 1).
-            seg.transform.localPosition = new Vector3((float)UnityEngine.Random.Range(-TreeSegmentShift, TreeSegmentShift + 1), -SegmentHeight * 1.5f + i * SegmentHeight, 0); ;
+            seg.transform.localPosition = new Vector3(UnityEngine.Random.Range(-TreeSegmentShift, TreeSegmentShift + 1), -SegmentHeight * 1.5f + i * SegmentHeight, 0);
             seg.transform.localScale = new Vector3(1, 1, 1);
             seg.gameObject.SetActive(true);
             seg.Switch();
             tree[i].segment = seg;
 
-            PowerModeSwitcher branch = (PowerModeSwitcher)(Instantiate(m_BranchPrefab)).GetComponent<PowerModeSwitcher>();
+            PowerModeSwitcher branch = Instantiate(m_BranchPrefab).GetComponent<PowerModeSwitcher>();
             branch.transform.parent = seg.transform;
             branch.transform.localPosition = m_StorePos;
             branch.transform.localScale = new Vector3(1, 1, 1);
@@ -419,7 +419,7 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
             if (m_CutCount < 1)
             {
 
-                m_CuttingCollector[m_CutCount] = (PowerModeSwitcher)Instantiate(tree[head].segment);
+                m_CuttingCollector[m_CutCount] = Instantiate(tree[head].segment);
                 m_CutCount++;
             }
 
@@ -427,7 +427,7 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
             // The chopped segment moves to the top slot, -1.5 * SegmentHeight + (numberOfSegments
             // - 1) * SegmentHeight. It is still at index head during both UpdateSegments calls, so
             // it is skipped and stays on top.
-            tree[head].segment.transform.localPosition = new Vector3((float)UnityEngine.Random.Range(-TreeSegmentShift, TreeSegmentShift + 1), -SegmentHeight * 1.5f + (numberOfSegments - 1) * SegmentHeight, 0);
+            tree[head].segment.transform.localPosition = new Vector3(UnityEngine.Random.Range(-TreeSegmentShift, TreeSegmentShift + 1), -SegmentHeight * 1.5f + (numberOfSegments - 1) * SegmentHeight, 0);
             UpdateSegments();
 
             yield return new WaitForSeconds(segmentDropTime);
@@ -595,7 +595,7 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
             // The bar loses one unit every 1 / unitsLostPerSec seconds. Example: 4 per second
             // drains the initial 26 units in 6.5 s. Each chop adds unitsGained, capped at maxUnits
             // (52). The bar's width in pixels is the unit count.
-            if (time >= (1.0f / (float)unitsLostPerSec))
+            if (time >= (1.0f / unitsLostPerSec))
             {
                 currentTimerWidth -= 1;
 
@@ -921,7 +921,7 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
         // half given new branches. head and tail return to the ends of the array.
         for (int i = 0; i < numberOfSegments; ++i)
         {
-            tree[i].segment.transform.localPosition = new Vector3((float)UnityEngine.Random.Range(-TreeSegmentShift, TreeSegmentShift + 1), -SegmentHeight * 1.5f + i * SegmentHeight, 0); ;
+            tree[i].segment.transform.localPosition = new Vector3(UnityEngine.Random.Range(-TreeSegmentShift, TreeSegmentShift + 1), -SegmentHeight * 1.5f + i * SegmentHeight, 0);
 
             tree[i].branch.transform.localPosition = m_StorePos;
 
@@ -1005,14 +1005,14 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
         {
             if (playerOnLeft)
             {
-                cutting.transform.localPosition = new Vector3((i + 1) * (32.0f / (float)AnimationSteps), height, 0);
+                cutting.transform.localPosition = new Vector3((i + 1) * (32.0f / AnimationSteps), height, 0);
             }
             else
             {
-                cutting.transform.localPosition = new Vector3(-((i + 1) * (32.0f / (float)AnimationSteps)), height, 0);
+                cutting.transform.localPosition = new Vector3(-((i + 1) * (32.0f / AnimationSteps)), height, 0);
             }
 
-            yield return new WaitForSeconds(AnimationTime / (float)(AnimationSteps));
+            yield return new WaitForSeconds(AnimationTime / AnimationSteps);
         }
 
         cutting.transform.localPosition = m_StorePos;

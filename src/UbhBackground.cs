@@ -10,7 +10,7 @@ public class UbhBackground : UbhMonoBehaviour
 	
 	void Start()
 	{
-		UbhManager instance = FindObjectOfType< UbhManager >() as UbhManager;
+		UbhManager instance = FindObjectOfType< UbhManager >();
 		
 		if( instance != null && instance._ScaleToFit )
 		{
