@@ -91,9 +91,9 @@ public class MobileSaveDataManager : MonoBehaviour
     {
         FileStream file;
 
-        string draftsFileLocation = Application.persistentDataPath + m_saveFilename;
-        file = new FileStream(draftsFileLocation, FileMode.Create);
-        print("WritePCData: " + draftsFileLocation);
+        string saveFileLocation = Application.persistentDataPath + m_saveFilename;
+        file = new FileStream(saveFileLocation, FileMode.Create);
+        print("WritePCData: " + saveFileLocation);
 
         BinaryWriter writer = new BinaryWriter(file);
         writer.Write(_data);
@@ -103,12 +103,12 @@ public class MobileSaveDataManager : MonoBehaviour
 
     void loadPCAndroidData()
     {
-        string draftsFileLocation = Application.persistentDataPath + m_saveFilename;
-        print("LoadPCData: " + draftsFileLocation);
-        if (File.Exists(draftsFileLocation))
+        string saveFileLocation = Application.persistentDataPath + m_saveFilename;
+        print("LoadPCData: " + saveFileLocation);
+        if (File.Exists(saveFileLocation))
         {
             Debug.Log("Save Data!");
-            m_loadBuffer = File.ReadAllBytes(draftsFileLocation);
+            m_loadBuffer = File.ReadAllBytes(saveFileLocation);
 
             StartCoroutine(ApplyInformation());
         }

@@ -70,11 +70,11 @@ public class MultipleAdvertisingManager : MonoBehaviour {
 		}
 		
 	// The same roll decides Unity versus preferred and then, scaled, which preferred ad to show.
-	float m_Range = Random.value;
+	float range = Random.value;
 
 		// Unity is chosen on a low roll until it has run m_AdViewThreshold times in a row, or when
 		// preferred ads have run past the threshold.
-		bool adChoiceResult = (m_Range < m_UnityAdChance && m_UnityViews < m_AdViewThreshold)
+		bool adChoiceResult = (range < m_UnityAdChance && m_UnityViews < m_AdViewThreshold)
 		|| m_PreferredViews > m_AdViewThreshold || m_PreferredAdvertisementList.Length == 0;
 
 		if(!m_AlternateUnityAndPreferred && Online && (adChoiceResult))
@@ -107,12 +107,12 @@ public class MultipleAdvertisingManager : MonoBehaviour {
 			if( m_EqualChanceForAllPreferredAds ) //When ad chances are euqally shared
 			{
 				// Scales the roll to an index, e.g. 0.7 with 3 ads gives 2.1, which is ad 2.
-				m_Range *= m_PreferredAdvertisementList.Length;
+				range *= m_PreferredAdvertisementList.Length;
 
-				if( m_Range < 0 ) { m_Range = 0; } // this should rarely happen
-					else if( m_Range == m_PreferredAdvertisementList.Length) {m_Range--;}
+				if( range < 0 ) { range = 0; } // this should rarely happen
+					else if( range == m_PreferredAdvertisementList.Length) {range--;}
 
-				m_PreferredAdvertisementList[(int)m_Range].m_Advertisement.SetActive(true);
+				m_PreferredAdvertisementList[(int)range].m_Advertisement.SetActive(true);
 
 				return false;
 			}
@@ -121,15 +121,15 @@ public class MultipleAdvertisingManager : MonoBehaviour {
 
 				// Weighted pick: with weights 1, 3 and a roll of 0.5, 0.5 * 4 = 2 passes 1 and
 				// falls under 4, so ad 1 shows.
-				m_Range *= m_TotalRange;
-				if( m_Range < 0 ) { m_Range = 0; } // this should rarely happen		
+				range *= m_TotalRange;
+				if( range < 0 ) { range = 0; } // this should rarely happen		
 
 				float counter = 0;
 
 				for(int i = 0; i < m_PreferredAdvertisementList.Length; i++)
 				{			
 					counter += m_PreferredAdvertisementList[i].m_ChanceOfShowing;
-					if( m_Range < counter)
+					if( range < counter)
 					{
 						m_PreferredAdvertisementList[i].m_Advertisement.SetActive(true);
 						return false;

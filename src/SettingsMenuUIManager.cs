@@ -186,14 +186,14 @@ public class SettingsMenuUIManager : MonoBehaviour
         
         // The cloud sync UI is created once, under menu root 3, and starts hidden. CloudSave and
         // CloudLoad only show it again.
-        GameObject m_cloudSyncGO = NGUITools.AddChild(GenericUIManager.MenuRoots[3].root, m_cloudSyncUIPrefab);
-        m_cloudSyncUIManager = m_cloudSyncGO.GetComponent<CloudSyncUIManager>();
-        m_cloudSyncGO.SetActive(false);
+        GameObject cloudSyncGO = NGUITools.AddChild(GenericUIManager.MenuRoots[3].root, m_cloudSyncUIPrefab);
+        m_cloudSyncUIManager = cloudSyncGO.GetComponent<CloudSyncUIManager>();
+        cloudSyncGO.SetActive(false);
 
         // The store UI is made the same way; OpenStoreUI only shows it again.
-        GameObject m_storeGO = NGUITools.AddChild(GenericUIManager.MenuRoots[3].root, m_storeUIPrefab);
-        m_storeUIManager = m_storeGO.GetComponent<StoreUIManager>();
-        m_storeGO.SetActive(false);
+        GameObject storeGO = NGUITools.AddChild(GenericUIManager.MenuRoots[3].root, m_storeUIPrefab);
+        m_storeUIManager = storeGO.GetComponent<StoreUIManager>();
+        storeGO.SetActive(false);
 
         m_buttonGrid.repositionNow = true;
 

@@ -390,7 +390,7 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
             }
         }
     }
-    void m_TrashCuttings()
+    void TrashCuttings()
     {
         for (int i = 0; i < m_CutCount; ++i)
         {
@@ -1026,7 +1026,7 @@ public class TamagotchiTreeChopperManager : TamagotchiMinigameBase
     {
         InitAudio();
         Reset();
-        m_TrashCuttings();
+        TrashCuttings();
         playerStates[m_bonkStance].alpha = 0;
         AddPlays(0);
         ForceBaseReset();
