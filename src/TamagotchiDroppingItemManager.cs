@@ -278,9 +278,9 @@ public class TamagotchiDroppingItemManager : MonoBehaviour {
 			// check and assign moving direction
 			if (this.m_droppingItems[index].m_movingDirection == EItemMovementType.RandomDirection) 
 			{
-				// Range with an int upper bound of 4 picks only the four fixed directions, never
+				// Range's int upper bound is excluded, so it picks only the four fixed directions, never
 				// RandomDirection.
-				info.movingDirection = (EItemMovementType)UnityEngine.Random.Range(0, 4);
+				info.movingDirection = (EItemMovementType)UnityEngine.Random.Range(0, (int)EItemMovementType.RandomDirection);
 			}
 
 			// move the item to suitable position, according to "laneIndex" and "movingDirection"

@@ -509,7 +509,7 @@ public class TamagotchiMinigameBase : MonoBehaviour
         {
             m_foodLabel.text = m_foodCount.ToString();
         }
-        ExecutiveManager.ItemQuantity[0]++;
+        ExecutiveManager.ItemQuantity[(int)ExecutiveManager.NeedsItemType.Food]++;
 
         StatisticManager.IncrementStat(StatisticManager.StatType.STAT_NumExecutiveItemsCollectedEver, 1.0);
         ManagerHUD.UpdateExecutiveItem();
@@ -522,7 +522,7 @@ public class TamagotchiMinigameBase : MonoBehaviour
         {
             m_drinkLabel.text = m_drinkCount.ToString();
         }
-        ExecutiveManager.ItemQuantity[1]++;
+        ExecutiveManager.ItemQuantity[(int)ExecutiveManager.NeedsItemType.Drink]++;
 
         StatisticManager.IncrementStat(StatisticManager.StatType.STAT_NumExecutiveItemsCollectedEver, 1.0);
         ManagerHUD.UpdateExecutiveItem();
@@ -535,7 +535,7 @@ public class TamagotchiMinigameBase : MonoBehaviour
         {
             m_entertainmentLabel.text = m_entertainmentCount.ToString();
         }
-        ExecutiveManager.ItemQuantity[2]++;
+        ExecutiveManager.ItemQuantity[(int)ExecutiveManager.NeedsItemType.Entertainment]++;
 
         StatisticManager.IncrementStat(StatisticManager.StatType.STAT_NumExecutiveItemsCollectedEver, 1.0);
         ManagerHUD.UpdateExecutiveItem();
