@@ -120,7 +120,7 @@ public class SpaceTests
         Assert.Equal((100 + 71 + 72) / 300f, ExecutiveManager.GetExecutivesAverageHappiness(), 3);
         play.Run("send ExecutiveManager set_ItemQuantity 1,0,0");
         Assert.Contains("GiveItem returned False", play.Run("send ExecutiveManager GiveItem 0 Food"));
-        Assert.Equal(1, ExecutiveManager.ItemQuantity[0]);
+        Assert.Equal(1, ExecutiveManager.ItemQuantity[(int)ExecutiveManager.NeedsItemType.Food]);
 
         // Down to 50 happiness an executive is no longer happy.
         Assert.Contains("Stat STAT_NumOfAngryExecutives: 1", play.Run("wait 8"));
